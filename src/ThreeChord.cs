@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members; GitarMode only keeps lists of it.
+/// </summary>
+public class ThreeChord : MonoBehaviour
+{
+}
