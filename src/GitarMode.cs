@@ -129,11 +129,11 @@ public class GitarMode : MonoBehaviour
                 .SelectMany(p => p.fullChordBtn.ToObservable().Where(bs => String.Equals(bs.ChordText(), p.selectButton.ChordText(), StringComparison.CurrentCultureIgnoreCase))))
             .Subscribe(bs => bs.SetSelected());
         
-        // This is wired only to the six-string arrays and is set up once in Start. A chart click
+        // Wired to the six-string and the bass arrays, set up once in Start. A chart click
         // highlights that button alone in its row and marks the paired selector slot. The selector
         // then takes the chord name with its first letter capitalised, for example "am" becomes
         // "Am".
-        chord6buttons.ToObservable().Zip(Chord6Buttons.ToObservable(),
+        chord6buttons.Concat(chord4buttons).ToObservable().Zip(Chord6Buttons.Concat(Chord4Buttons).ToObservable(),
                 (c1, c2) => new {fullChordBtn = c1, selectButton = c2 })
             .SelectMany(p => p.fullChordBtn.ToObservable()
                 .SelectMany(b => b.OnClickAsObservable().Select(_ => b))
@@ -156,12 +156,12 @@ public class GitarMode : MonoBehaviour
         
         // A second click on the current chord turns the chord off. The button text is compared
         // with chordCurrent, so both must be in the same case, because ChordText lowercases.
-        Chord6Buttons.ToObservable()
+        Chord6Buttons.Concat(Chord4Buttons).ToObservable()
             .SelectMany(b => b.OnClickAsObservable().Select(_ => b))
             .Do(e =>
             {
                 game.ui.clickSnd.Play();
-                Chord6Buttons.ToList().ForEach(b => b.Unselect());
+                selectChordButtons.ToList().ForEach(b => b.Unselect());
             })
             .GroupBy(b => b.ChordText() == chordCurrent)
             .SelectMany(gp => gp.Key

@@ -191,6 +191,7 @@ public class UI : MonoBehaviour {
         string gamePackageApp = "  ссылка на апу в маркете";
         string screenShotName = "img_" + (Time.time * 1000).ToString().Replace(".", string.Empty);
         string message = LanguageController.GetString("share") + " " + LanguageController.GetString("app_name") + " " + hashTags + gamePackageApp;
+        UnityAndroidExtras.instance.openShareIntent(message);
     }
 
     private void Update () {
