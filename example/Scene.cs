@@ -95,7 +95,7 @@ public static class Scene
 		gitar.UnselectChord = unselect = new Sprite { name = "unselect" };
 		gitar.settings = Enumerable.Range(0, 3).Select(n => new GitarMode.Setting { guitar = new Sprite { name = "guitar" + n }, back = new Sprite { name = "back" + n } }).ToList();
 		gitar.chord6Obj = Make("Chart6", g);
-		var chart = chart6.Select(row => row.Select(label => ChordButton(label, gitar.chord6Obj, label)).ToArray()).ToArray();
+		var chart = Chart(chart6, gitar.chord6Obj, "");
 		gitar.Chords61Button = chart[0];
 		gitar.Chords62Button = chart[1];
 		gitar.Chords63Button = chart[2];
@@ -103,15 +103,15 @@ public static class Scene
 		gitar.Chords65Button = chart[4];
 		gitar.Chords66Button = chart[5];
 		gitar.Choose6 = Selector("Choose6", g);
-		gitar.Chord6Buttons = new[] { "Am", "C", "D", "Em", "G", "E7" }.Select((label, k) => ChordButton("Slot" + (k + 1), gitar.Choose6, label)).ToArray();
+		gitar.Chord6Buttons = Slots(new[] { "Am", "C", "D", "Em", "G", "E7" }, gitar.Choose6, "Slot");
 		gitar.chord4Obj = Make("Chart4", g);
-		chart = chart4.Select(row => row.Select(label => ChordButton("bass " + label, gitar.chord4Obj, label)).ToArray()).ToArray();
+		chart = Chart(chart4, gitar.chord4Obj, "bass ");
 		gitar.Chords41Button = chart[0];
 		gitar.Chords42Button = chart[1];
 		gitar.Chords43Button = chart[2];
 		gitar.Chords44Button = chart[3];
 		gitar.Choose4 = Selector("Choose4", g);
-		gitar.Chord4Buttons = new[] { "E", "A", "D", "G" }.Select((label, k) => ChordButton("BassSlot" + (k + 1), gitar.Choose4, label)).ToArray();
+		gitar.Chord4Buttons = Slots(new[] { "E", "A", "D", "G" }, gitar.Choose4, "BassSlot");
 		gitar.ShowChordChoose = Button("ShowChordChoose", g);
 		gitar.ShowChordChoose.transform.localPosition.x = 436.72f;
 		gitar.ShowFullButton = (RectTransform)Add<Image>("ShowFull", g).transform;
@@ -164,6 +164,14 @@ public static class Scene
 		Label("ChordText", button.gameObject, label);
 		return button;
 	}
+
+	// A chart's rows of chord buttons, each named by its label.
+	static Button[][] Chart(string[][] rows, GameObject chart, string prefix)
+		=> rows.Select(row => row.Select(label => ChordButton(prefix + label, chart, label)).ToArray()).ToArray();
+
+	// A selector's slots, numbered from 1, with the chords they hold at start.
+	static Button[] Slots(string[] labels, GameObject selector, string prefix)
+		=> labels.Select((label, k) => ChordButton(prefix + (k + 1), selector, label)).ToArray();
 
 	// Active but slid out, so that its slots wake (FontColorize finds its label) before GitarMode.Start
 	// unselects them; ShowChordChoose slides it in, and hides it when it slides out.
