@@ -272,13 +272,13 @@ public class GitarMode : MonoBehaviour
 public static class ChordButtonExtensions
 {
     private const string SelectIconGameObjectName = "SelectIcon";
-    private const string Chordtext = "ChordText";
+    private const string ChordTextGameObjectName = "ChordText";
 
     /// <summary>
     /// Lowercased, so comparisons and PrefsKey do not depend on the display casing.
     /// </summary>
     public static string ChordText(this Button button)
-        => button.gameObject.Child(Chordtext).GetComponent<Text>().text.ToLower();
+        => button.gameObject.Child(ChordTextGameObjectName).GetComponent<Text>().text.ToLower();
     
     /// <summary>
     /// The unlock key is per guitar choice and per chord name. Renaming a label therefore changes
@@ -288,7 +288,7 @@ public static class ChordButtonExtensions
         => "unlock" + Game.instance.choose + button.ChordText();
 
     public static void SetChordText(this Button button, string chord)
-        => button.gameObject.Child(Chordtext).GetComponent<Text>().text = chord;
+        => button.gameObject.Child(ChordTextGameObjectName).GetComponent<Text>().text = chord;
     
     public static void SetSelected(this Button button)
     {
