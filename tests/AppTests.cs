@@ -13,16 +13,16 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, and the rules it rests on: each loads the scene as the example does and drives it
-/// with the example's commands, reading what it prints and shows.
+/// One test for each thing the app does, and the rules it rests on: each loads the scene as the
+/// example does and drives it with the example's commands, reading what it prints and shows.
 /// </summary>
-public class JobTests : IDisposable
+public class AppTests : IDisposable
 {
 	readonly TextWriter console = Console.Out;
 	readonly StringWriter output = new StringWriter();
 	readonly string startup;
 
-	public JobTests()
+	public AppTests()
 	{
 		PlayerPrefs.DeleteAll();
 		Console.SetOut(output);
